@@ -1,0 +1,10 @@
+namespace com.quaretra.project.app.view.sub
+{
+    public class OpenCardOneView
+    {
+        public enum STATE
+        {
+            Complete
+        }
+    }
+}
