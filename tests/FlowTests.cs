@@ -88,7 +88,7 @@ namespace com.quaretra.project.tests
         }
 
         [Fact]
-        public void RefusedClaim_ClearsTheIndicatorAndReportsNothing()
+        public void RefusedClaim_ClearsTheIndicatorAndReportsNoExit()
         {
             var messageID = NewMessage();
             this.Claim(messageID, 101, 0);
@@ -98,7 +98,7 @@ namespace com.quaretra.project.tests
             Press(0);
 
             Assert.False(LoadingIndicator.IsActive);
-            Assert.Null(this.reported);
+            Assert.Equal((false, false), this.reported);
             Assert.Empty(Popup.Opened);
         }
 

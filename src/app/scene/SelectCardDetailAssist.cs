@@ -138,9 +138,12 @@ namespace com.quaretra.project.app.scene
                 {
                     LoadingIndicator.Complete();
 
-                    // On a failed request the loading indicator is cleared but Complete is never
-                    // called, so the caller gets no callback and the detail popup stays open.
-                    if (result != API_RESULT.SUCCESS) return;
+                    // A failed request reports no exit, so the caller shows its own popup again.
+                    if (result != API_RESULT.SUCCESS)
+                    {
+                        this.Complete(false, false);
+                        return;
+                    }
 
                     // Clears the earlier rewards before adding this claim's items, so only this
                     // card appears as provided.
