@@ -40,8 +40,7 @@ namespace com.quaretra.project.app.scene
 
         private void Complete(bool exit, bool success)
         {
-            var callback = this.completeCallback;
-            callback?.Invoke(exit, success);
+            this.completeCallback?.Invoke(exit, success);
 
             this.completeCallback = null;
         }

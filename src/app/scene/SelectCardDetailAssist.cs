@@ -58,8 +58,7 @@ namespace com.quaretra.project.app.scene
         /// </summary>
         private void Complete(bool exit, bool success)
         {
-            var callback = this.completeCallback;
-            callback?.Invoke(exit, success);
+            this.completeCallback?.Invoke(exit, success);
 
             this.completeCallback = null;
         }
@@ -173,11 +172,8 @@ namespace com.quaretra.project.app.scene
             popupParams.receiveWindSound = AssetControl.SOUND_RECIVEWIND;
             popupParams.cardReceiveSound = AssetControl.SOUND_CARDRECIEVE;
             popupParams.equipSound = AssetControl.SOUND_EQUIP;
-            List<CardLargeView.Params> list = new List<CardLargeView.Params>();
-            list.Add(cardParams);
 
-
-            popupParams.itemParams = list;
+            popupParams.itemParams = new List<CardLargeView.Params> { cardParams };
             popupParams.itemSpriteIndex = -1;
             popupParams.itemType = CardGetPopup.TYPE.One;
             popupParams.autoEquip = false;

@@ -50,8 +50,7 @@ namespace com.quaretra.project.app.scene
 
         private void Complete(bool isOk)
         {
-            var callback = this.completeCallback;
-            callback?.Invoke(isOk);
+            this.completeCallback?.Invoke(isOk);
 
             this.completeCallback = null;
         }
@@ -122,10 +121,9 @@ namespace com.quaretra.project.app.scene
                     profileView.UpdateProfileName(data.ProfileGroupName);
 
                     var button = item.FindComponent<Button>(null);
-                    var isEnable = this.activeGroupList.ContainsKey(this.groupDataList[index].Code);
                     // Groups without a card in this select-card list are still shown, but their
                     // button is disabled.
-                    button.enabled = isEnable;
+                    button.enabled = this.activeGroupList.ContainsKey(this.groupDataList[index].Code);
                 }
             };
 
