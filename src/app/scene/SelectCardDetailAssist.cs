@@ -190,15 +190,15 @@ namespace com.quaretra.project.app.scene
                     // to false so the popup does not equip on its own.
                     if (result.isEquip == true)
                     {
-                        var cardItem = default(InventoryControl.CardItem);
+                        InventoryControl.CardItem cardItem = null;
                         // Only the first card from the first provided item is used; if either list
                         // is empty, cardItem stays null and nothing is equipped.
                         if (provideList.Count > 0)
                         {
-                            var list2 = provideList[0].ToCard();
-                            if (list2.Count > 0)
+                            var cards = provideList[0].ToCard();
+                            if (cards.Count > 0)
                             {
-                                cardItem = new InventoryControl.CardItem(list2[0]);
+                                cardItem = new InventoryControl.CardItem(cards[0]);
                             }
                         }
 
